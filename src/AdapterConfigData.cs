@@ -26,6 +26,19 @@ namespace WelvaLix.Tools.ServiceBusTester
     }
     [Serializable]
     [DataContract(Namespace = "urn:welvalix.sb/tester/2011/11")]
+    public class ConsumerConfigData : ConfigDataBase
+    {
+        [DataMember]
+        public string HostName { get; set; }
+        [DataMember]
+        public string TesterAddress { get; set; }
+        [DataMember]
+        public string SubscriptionAddress { get; set; }
+        [DataMember]
+        public string TopicAddress { get; set; }
+    }
+    [Serializable]
+    [DataContract(Namespace = "urn:welvalix.sb/tester/2011/11")]
     public class ServiceBusConnection
     {
         [DataMember]
@@ -104,6 +117,31 @@ namespace WelvaLix.Tools.ServiceBusTester
         public TimeSpan TimeToLive { get; set; }
         [DataMember]
         public string To { get; set; }
+        /// <summary>
+        /// Every member of a received message or of its BrokeredMessageProperty, the broker-set
+        /// ones included: both have the same member names.
+        /// </summary>
+        public static BrokeredMessageProperty2 From(dynamic message)
+        {
+            return new BrokeredMessageProperty2()
+            {
+                ContentType = message.ContentType,
+                CorrelationId = message.CorrelationId,
+                DeliveryCount = message.DeliveryCount,
+                EnqueuedTimeUtc = message.EnqueuedTimeUtc,
+                ExpiresAtUtc = message.ExpiresAtUtc,
+                Label = message.Label,
+                MessageId = message.MessageId,
+                Properties = new Dictionary<string, object>(message.Properties),
+                ReplyTo = message.ReplyTo,
+                ReplyToSessionId = message.ReplyToSessionId,
+                ScheduledEnqueueTimeUtc = message.ScheduledEnqueueTimeUtc,
+                SequenceNumber = message.SequenceNumber,
+                SessionId = message.SessionId,
+                TimeToLive = message.TimeToLive,
+                To = message.To
+            };
+        }
         public BrokeredMessageProperty CreateBMP()
         {
             // DeliveryCount, EnqueuedTimeUtc, ExpiresAtUtc and SequenceNumber are not copied to

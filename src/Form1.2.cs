@@ -1,6 +1,7 @@
 using Microsoft.ServiceBus.Messaging;
 using Newtonsoft.Json.Linq;
 using PropertyGridEx;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
@@ -8,8 +9,10 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
+using System.ServiceModel.Web;
 using System.Web;
 using System.Windows.Forms;
+using System.Xml.Linq;
 
 namespace WelvaLix.Tools.ServiceBusTester
 {
@@ -100,6 +103,53 @@ namespace WelvaLix.Tools.ServiceBusTester
 
             // Redraws after the item list changed, on every path.
             propertyGridBMP.Refresh();
+        }
+
+        /// <summary>
+        /// Adds a received message under the consumer node whose HostName it names; the host of
+        /// another window is not found here. The first message fills the empty "Message" child.
+        /// </summary>
+        public void ReceiveMessage(string hostName, string body, BrokeredMessageProperty2 bmp)
+        {
+            bool added = false;
+            this.InvokeEx(() =>
+            {
+                TreeNode consumerNode = ReceiversNode == null ? null : ReceiversNode.Nodes.Cast<TreeNode>().Concat(SubscribersNode.Nodes.Cast<TreeNode>())
+                    .FirstOrDefault(n => (n.Tag as ConsumerConfigData).HostName == hostName);
+                if (consumerNode == null)
+                    return;
+                TreeNode messageNode = consumerNode.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag == null);
+                if (messageNode == null)
+                    consumerNode.Nodes.Add(messageNode = new TreeNode("Message") { Name = "Message", ImageIndex = 13, SelectedImageIndex = 14 });
+                messageNode.Tag = CreatePackage(body, bmp);
+                added = true;
+            });
+            if (added)
+                this.hb(this, new EventArgs());
+        }
+
+        /// <summary>
+        /// The REST answer for a group: one element per entity in tree order, with its address and
+        /// its message (providers) or its received messages (consumers).
+        /// </summary>
+        public XElement GetEntities(string entities)
+        {
+            XElement answer = null;
+            this.InvokeEx(() =>
+            {
+                TreeNode group = ServiceBusNode.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Name == entities && n.Name.Length > 0);
+                if (group == null)
+                    return;
+                answer = new XElement(entities, group.Nodes.Cast<TreeNode>().Select(n => new XElement(n.Name.Split('/')[0],
+                    new XAttribute("name", n.Text),
+                    TagHelper.EntityAddress(n.Tag),
+                    n.Tag is ProviderConfigData
+                        ? (object)TagHelper.CreateBrokerMessage(n.Tag)
+                        : n.Nodes.Cast<TreeNode>().Where(m => m.Tag != null).Select(m => TagHelper.CreateBrokerMessage(m.Tag)).ToList())));
+            });
+            if (answer == null)
+                throw new WebFaultException<string>(string.Format("Unknown entities '{0}': Receivers, Senders, Subscribers or Publishers", entities), System.Net.HttpStatusCode.NotFound);
+            return answer;
         }
     }
 }

@@ -1,19 +1,24 @@
 using Microsoft.ServiceBus;
 using Microsoft.ServiceBus.Messaging;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using PropertyGridEx;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Drawing.Design;
+using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Reflection;
+using System.Threading;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Web;
 using System.Windows.Forms;
+using WelvaLix.Tools.ServiceBusTester.Dialogs;
 
 namespace WelvaLix.Tools.ServiceBusTester
 {
@@ -195,6 +200,8 @@ namespace WelvaLix.Tools.ServiceBusTester
 
         public void ShowMessage(string text)
         {
+            // The pane shows one message: the new text replaces what AddColouredText would append to.
+            this.InvokeEx(() => richTextBoxMessage.Clear());
             workerAddColouredText(richTextBoxMessage, text);
         }
 
@@ -211,6 +218,229 @@ namespace WelvaLix.Tools.ServiceBusTester
         private void workerTextBox(TextBox tb, string text)
         {
             this.InvokeEx(() => tb.Text = text);
+        }
+
+        private void toolStripMenuItemAddPublisher_Click(object sender, EventArgs e)
+        {
+            SubscriberDialog dialog = new SubscriberDialog(Settings.ServiceBusNamespaces, Settings.ServiceBusDefaults);
+            if (!dialog.IsDisposed && dialog.ShowDialog() == DialogResult.OK)
+            {
+                AddProvider(PublishersNode, "Publisher", dialog.TopicAddress, dialog.NamespaceAddress, dialog.SubscriberType);
+            }
+        }
+
+        private void toolStripMenuItemAddSender_Click(object sender, EventArgs e)
+        {
+            QueueDialog dialog = new QueueDialog(Settings.ServiceBusNamespaces, Settings.ServiceBusDefaults);
+            if (!dialog.IsDisposed && dialog.ShowDialog() == DialogResult.OK)
+            {
+                AddProvider(SendersNode, "Sender", dialog.QueueAddress, dialog.NamespaceAddress, dialog.SubscriberType);
+            }
+        }
+
+        /// <summary>
+        /// A provider node of the kind "Publisher" or "Sender" under its category node, with an XML
+        /// body and new message properties of the chosen content type, selected for editing.
+        /// </summary>
+        private void AddProvider(TreeNode categoryNode, string kind, string entityAddress, string namespaceAddress, string contentType)
+        {
+            try
+            {
+                var config = new ProviderConfigData()
+                {
+                    Name = kind + "/" + entityAddress,
+                    Type = categoryNode.Name,
+                    NodeType = kind,
+                    DisplayName = new Uri(entityAddress).LocalPath,
+                    EntityAddress = entityAddress,
+                    NamespaceAddress = namespaceAddress,
+                    ContentType = contentType,
+                    Tag = CreatePackage("<Message />", new BrokeredMessageProperty() { ContentType = contentType })
+                };
+                UpdateConfig(namespaceAddress, Settings.ServiceBusNamespaces, config);
+                TreeNode node = new TreeNode(config.DisplayName)
+                {
+                    SelectedImageIndex = -1,
+                    Name = config.Name,
+                    ImageIndex = 4,
+                    Tag = config,
+                    ToolTipText = ServiceBusToolTip
+                };
+                categoryNode.Nodes.Add(node);
+                treeViewServiceBus.SelectedNode = node;
+                this.hb(this, new EventArgs());
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.InnerMessage(), "Add " + kind, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>The text of an entity node's tooltip, saved as the project's "ServiceBus" property.</summary>
+        private string ServiceBusToolTip
+        {
+            get { return ConfigurationManager.AppSettings["servicebus"] ?? "servicebus.windows.net"; }
+        }
+
+        private void toolStripMenuItemUpdatePublisher_Click(object sender, EventArgs e)
+        {
+            // BeforeSelect stores the pane and the grid into the provider once the edit flag is set.
+            richTextBoxMessage.Tag = true;
+            treeViewServiceBus_BeforeSelect(sender, null);
+        }
+
+        private void toolStripMenuItemFireSender_Click(object sender, EventArgs e)
+        {
+            toolStripMenuItemFirePublisher_Click(sender, e);
+        }
+
+        private void toolStripMenuItemFirePublisher_Click(object sender, EventArgs e)
+        {
+            // Edits not yet stored are what the user sees, so they are what is sent.
+            treeViewServiceBus_BeforeSelect(sender, null);
+            ThreadPool.QueueUserWorkItem((state) =>
+            {
+                try
+                {
+                    TreeNode node = null;
+                    this.InvokeEx(() => { node = treeViewServiceBus.SelectedNode; });
+                    var provider = node.Tag as ProviderConfigData;
+                    var package = provider.Tag as Dictionary<string, object>;
+                    using (new ProgressNode(this, node, 6, 4))
+                    {
+                        // The stylesheet's Set writes into a copy, so the stored properties stay as edited.
+                        var stored = package["BMP"] as BrokeredMessageProperty;
+                        var bmp = stored != null ? stored.Copy() : new BrokeredMessageProperty() { ContentType = provider.ContentType };
+                        string body = TagHelper.TryToXsltTransform((string)package["Message"], provider.EntityAddress, bmp: bmp);
+
+                        // Credentials are not saved with a project, so they come from the namespaces.
+                        UpdateConfig(provider.NamespaceAddress, Settings.ServiceBusNamespaces, provider);
+                        var factory = MessagingFactory.Create(provider.NamespaceAddress, ServiceBusHelper.GetTokenProvider(provider.IssuerName, provider.IssuerSecret));
+                        string entity = provider.EntityAddress.Split(new char[] { '?' }, 2)[0].Replace(provider.NamespaceAddress, "").Trim(new[] { '/' });
+                        var message = CreateBrokeredMessage(body, bmp);
+                        if (provider.Type == NodeDefaults.Publishers)
+                            factory.CreateTopicClient(entity).Send(message);
+                        else
+                            factory.CreateQueueClient(entity).Send(message);
+                    }
+                }
+                catch (Exception exception)
+                {
+                    MessageBox.Show(exception.InnerMessage(), "Fire message", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            });
+        }
+
+        private BrokeredMessage CreateBrokeredMessage(string body, BrokeredMessageProperty bmp)
+        {
+            var message = new BrokeredMessage(body)
+            {
+                ContentType = bmp.ContentType,
+                CorrelationId = bmp.CorrelationId,
+                Label = bmp.Label,
+                MessageId = bmp.MessageId,
+                ReplyTo = bmp.ReplyTo,
+                ReplyToSessionId = bmp.ReplyToSessionId,
+                ScheduledEnqueueTimeUtc = bmp.ScheduledEnqueueTimeUtc,
+                SessionId = bmp.SessionId,
+                TimeToLive = bmp.TimeToLive,
+                To = bmp.To
+            };
+            foreach (var property in bmp.Properties)
+                message.Properties.Add(property.Key, property.Value);
+            return message;
+        }
+
+        private void toolStripMenuItemRemoveSender_Click(object sender, EventArgs e)
+        {
+            toolStripMenuItemRemovePublisher_Click(sender, e);
+        }
+
+        private void toolStripMenuItemRemovePublisher_Click(object sender, EventArgs e)
+        {
+            TreeNode node = treeViewServiceBus.SelectedNode;
+            if (node != null && (node.Name.StartsWith("Publisher/") || node.Name.StartsWith("Sender/")))
+            {
+                treeViewServiceBus.Nodes.Remove(node);
+                this.hb(this, new EventArgs());
+            }
+        }
+
+        private void toolStripMenuItemClearAllPublisherMessages_Click(object sender, EventArgs e)
+        {
+            ClearProviders(PublishersNode);
+        }
+
+        private void toolStripMenuItemClearAllSenderMessages_Click(object sender, EventArgs e)
+        {
+            ClearProviders(SendersNode);
+        }
+
+        private void ClearProviders(TreeNode categoryNode)
+        {
+            if (MessageBox.Show("Are you sure to delete all " + categoryNode.Name, "Deleting all " + categoryNode.Name, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
+            {
+                categoryNode.Nodes.Clear();
+                ShowPackage(null);
+                this.hb(this, new EventArgs());
+            }
+        }
+
+        private void loadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            var provider = treeViewServiceBus.SelectedNode.Tag as ProviderConfigData;
+            OpenFileDialog dialog = new OpenFileDialog() { Title = "Load a Message", FileName = provider.FileName };
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                richTextBoxMessage.Text = File.ReadAllText(dialog.FileName);
+                provider.FileName = dialog.FileName;
+                toolStripMenuItemUpdatePublisher_Click(sender, e);
+            }
+        }
+
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            var provider = treeViewServiceBus.SelectedNode.Tag as ProviderConfigData;
+            if (string.IsNullOrEmpty(provider.FileName))
+                saveAsToolStripMenuItem_Click(sender, e);
+            else
+                File.WriteAllText(provider.FileName, richTextBoxMessage.Text);
+        }
+
+        private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            var provider = treeViewServiceBus.SelectedNode.Tag as ProviderConfigData;
+            SaveFileDialog dialog = new SaveFileDialog() { Title = "Save the Message", FileName = provider.FileName };
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                provider.FileName = dialog.FileName;
+                File.WriteAllText(provider.FileName, richTextBoxMessage.Text);
+                this.hb(this, new EventArgs());
+            }
+        }
+
+        /// <summary>Reads back what a message node's Copy put on the clipboard.</summary>
+        private void pasteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                var provider = treeViewServiceBus.SelectedNode.Tag as ProviderConfigData;
+                var copied = JObject.Parse(Clipboard.GetText());
+                var bmp = copied["BMP"].Type == JTokenType.Null ? null : copied["BMP"].ToObject<BrokeredMessageProperty2>();
+                provider.Tag = CreatePackage((string)copied["Message"], bmp == null ? null : bmp.CreateBMP());
+                ShowEditablePackage(provider.Tag, false);
+                richTextBoxMessage.Tag = false;
+                this.hb(this, new EventArgs());
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.InnerMessage(), "Paste message", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void toolStripMenuItemCopyAddress_Click(object sender, EventArgs e)
+        {
+            Clipboard.SetText((treeViewServiceBus.SelectedNode.Tag as ProviderConfigData).EntityAddress);
         }
     }
 }

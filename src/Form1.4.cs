@@ -52,6 +52,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                     });
                     var tag = node.Tag as ConsumerConfigData;
                     using (new ProgressNode(this, node, 6, 14)) {
+                        FillConsumer(tag);
                         // The host is registered under its HostName before it is opened.
                         HostServices.Current.Add(tag.HostName, tag);
                         HostServices.Current.Open(tag.HostName);
@@ -78,6 +79,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                         // again.
                         HostServices.Current.Close(tag.HostName);
                         Thread.Sleep(1000);
+                        FillConsumer(tag);
                         HostServices.Current.Add(tag.HostName, tag);
                         HostServices.Current.Open(tag.HostName);
                         tag.IsConnected = true;
@@ -265,7 +267,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
 
         private void saveAsToolStripMenuItemFile_Click(object sender, EventArgs e) {
             SaveFileDialog dialog = new SaveFileDialog() {
-                DefaultExt = ",xml",
+                DefaultExt = "xml",
                 Filter = "Xml ServiceBus Tester Project|*.xml",
                 Title = "Save a Project",
                 FileName = this.CurrentProjectFilePath
@@ -292,7 +294,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                 this.TesterWorker_RemoveAllEntities();
             }
             OpenFileDialog dialog = new OpenFileDialog() {
-                DefaultExt = ",xml",
+                DefaultExt = "xml",
                 Filter = "Xml ServiceBus Tester Project|*.xml",
                 Title = "Load a Project",
                 FileName = CurrentProjectFilePath
@@ -522,7 +524,8 @@ namespace WelvaLix.Tools.ServiceBusTester {
             try {
                 ProjectPackage package = new ProjectPackage() {
                     Consumers = new List<ConsumerConfigData>(),
-                    Providers = new List<ProviderConfigData>()
+                    Providers = new List<ProviderConfigData>(),
+                    Properties = new Dictionary<string, object>() { { "ServiceBus", ServiceBusToolTip } }
                 };
 
                 // The first root node holds the group nodes, which are matched by their Text.
@@ -641,7 +644,8 @@ namespace WelvaLix.Tools.ServiceBusTester {
 
         private void treeViewServiceBus_MouseMove(object sender, MouseEventArgs e) {
             TreeNode node = treeViewServiceBus.GetNodeAt(e.Location);
-            if (node != null && node.Name == "Message") {
+            // The empty "Message" child has no Tag and no tooltip.
+            if (node != null && node.Name == "Message" && node.Tag != null) {
                 // A message node's Tag is a dictionary, and the message properties are taken from
                 // its last value.
                 BrokeredMessageProperty2 tag = (node.Tag as Dictionary<string, object>).Values.LastOrDefault() as BrokeredMessageProperty2;
@@ -719,6 +723,242 @@ namespace WelvaLix.Tools.ServiceBusTester {
                 System.Diagnostics.Process.Start((this.Tag as Uri).ToString() + path, "ServiceBusTester" + path);
             } catch (Exception ex) {
                 MessageBox.Show(ex.InnerMessage());
+            }
+        }
+
+        private void treeViewServiceBus_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e) {
+            if (e.Button != MouseButtons.Right)
+                return;
+            // The designer attaches no menu: a right click selects the node and shows the menu of its kind.
+            treeViewServiceBus.SelectedNode = e.Node;
+            string name = e.Node.Name;
+            ContextMenuStrip menu = null;
+            if (name == NodeDefaults.ServiceBus) menu = contextMenuStripServiceBus;
+            else if (name == NodeDefaults.Receivers) menu = contextMenuStripReceivers;
+            else if (name.StartsWith("Receiver/")) menu = contextMenuStripReceiver;
+            else if (name == NodeDefaults.Senders) menu = contextMenuStripSenders;
+            else if (name.StartsWith("Sender/")) menu = contextMenuStripSender;
+            else if (name == NodeDefaults.Subscribers) menu = contextMenuStripSubscribers;
+            else if (name.StartsWith("Subscriber/")) menu = contextMenuStripSubscriber;
+            else if (name == NodeDefaults.Publishers) menu = contextMenuStripPublishers;
+            else if (name.StartsWith("Publisher/")) menu = contextMenuStripPublisher;
+            else if (name == "Message") menu = contextMenuStripMessage;
+            var config = e.Node.Tag as ConsumerConfigData;
+            if (config != null) {
+                toolStripMenuItemConnectSubscriber.Enabled = toolStripMenuItemConnectReceiver.Enabled = !config.IsConnected;
+                toolStripMenuItemDisconnectSubscriber.Enabled = toolStripMenuItemDisconnectReceiver.Enabled = config.IsConnected;
+            }
+            if (menu != null)
+                menu.Show(treeViewServiceBus, e.Location);
+        }
+
+        private void treeViewServiceBus_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e) {
+            // BeforeLabelEdit refuses the nodes without a Tag.
+            e.Node.BeginEdit();
+        }
+
+        private void treeViewServiceBus_AfterLabelEdit(object sender, NodeLabelEditEventArgs e) {
+            // A null label means the edit was cancelled.
+            if (e.Label != null)
+                this.hb(sender, e);
+        }
+
+        /// <summary>
+        /// A node loaded from a project has no HostName, TesterAddress or credentials; they are
+        /// filled in before it connects. The credentials are looked up again each time.
+        /// </summary>
+        private void FillConsumer(ConsumerConfigData config) {
+            if (string.IsNullOrEmpty(config.HostName))
+                config.HostName = Guid.NewGuid().ToString("N");
+            config.TesterAddress = string.Format("net.pipe://localhost/ServiceBusTester_{0}/{1}", System.Diagnostics.Process.GetCurrentProcess().Id, config.HostName);
+            UpdateConfig(config.NamespaceAddress, Settings.ServiceBusNamespaces, config);
+        }
+
+        private void toolStripMenuItemAddSubscriber_Click(object sender, EventArgs e) {
+            SubscriberDialog dialog = new SubscriberDialog(Settings.ServiceBusNamespaces, Settings.ServiceBusDefaults);
+            if (!dialog.IsDisposed && dialog.ShowDialog() == DialogResult.OK) {
+                var config = new ConsumerConfigData() {
+                    Name = "Subscriber/" + dialog.SubscriberName,
+                    Type = NodeDefaults.Subscribers,
+                    NodeType = "Subscriber",
+                    NamespaceAddress = dialog.NamespaceAddress,
+                    TopicAddress = dialog.TopicAddress,
+                    SubscriptionAddress = dialog.SubscriptionAddress,
+                    ContentType = dialog.SubscriberType
+                };
+                if (AddConsumer(SubscribersNode, config)) {
+                    Settings.ServiceBusDefaults = new ServiceBusDefaults {
+                        Namespace = dialog.ServiceBusConnection.Namespace,
+                        Queue = Settings.ServiceBusDefaults.Queue,
+                        Topic = new Uri(dialog.TopicAddress).Segments.Last(),
+                        Subscription = new Uri(dialog.SubscriptionAddress).Segments.Last()
+                    };
+                    toolStripMenuItemConnectSubscriber_Click(sender, e);
+                }
+            }
+        }
+
+        private void toolStripMenuItemAddReceiver_Click(object sender, EventArgs e) {
+            QueueDialog dialog = new QueueDialog(Settings.ServiceBusNamespaces, Settings.ServiceBusDefaults);
+            if (!dialog.IsDisposed && dialog.ShowDialog() == DialogResult.OK) {
+                // TagHelper.EntityAddress reads a receiver's queue in TopicAddress, OpenWorker in SubscriptionAddress.
+                var config = new ConsumerConfigData() {
+                    Name = "Receiver/" + dialog.QueueAddress,
+                    Type = NodeDefaults.Receivers,
+                    NodeType = "Receiver",
+                    NamespaceAddress = dialog.NamespaceAddress,
+                    TopicAddress = dialog.QueueAddress,
+                    SubscriptionAddress = dialog.QueueAddress,
+                    ContentType = dialog.SubscriberType
+                };
+                if (AddConsumer(ReceiversNode, config)) {
+                    Settings.ServiceBusDefaults = new ServiceBusDefaults {
+                        Namespace = dialog.ServiceBusConnection.Namespace,
+                        Queue = new Uri(dialog.QueueAddress).Segments.Last(),
+                        Topic = Settings.ServiceBusDefaults.Topic,
+                        Subscription = Settings.ServiceBusDefaults.Subscription
+                    };
+                    toolStripMenuItemConnectReceiver_Click(sender, e);
+                }
+            }
+        }
+
+        /// <summary>Adds and selects the node as OpenWorker makes it, so that Connect takes it.</summary>
+        private bool AddConsumer(TreeNode categoryNode, ConsumerConfigData config) {
+            try {
+                FillConsumer(config);
+                config.DisplayName = new Uri(config.SubscriptionAddress).LocalPath;
+                TreeNode node = new TreeNode(config.DisplayName) {
+                    SelectedImageIndex = -1,
+                    Name = config.Name,
+                    ImageIndex = 3,
+                    Tag = config,
+                    ToolTipText = ServiceBusToolTip,
+                };
+                node.Nodes.Add(new TreeNode("Message") {
+                    Name = "Message",
+                    ImageIndex = 13,
+                    SelectedImageIndex = 14,
+                    Tag = null,
+                    ToolTipText = null
+                });
+                categoryNode.Nodes.Add(node);
+                treeViewServiceBus.SelectedNode = node;
+                this.hb(this, new EventArgs());
+                return true;
+            } catch (Exception exception) {
+                MessageBox.Show(exception.InnerMessage(), "Add " + config.NodeType, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+        }
+
+        private void toolStripMenuItemConnectSubscriber_Click(object sender, EventArgs e) {
+            ThreadPool.QueueUserWorkItem((state) => {
+                try {
+                    TreeNode node = null;
+                    this.InvokeEx(() => {
+                        node = treeViewServiceBus.SelectedNode;
+                    });
+                    var tag = node.Tag as ConsumerConfigData;
+                    using (new ProgressNode(this, node, 6, 3)) {
+                        FillConsumer(tag);
+                        HostServices.Current.Add(tag.HostName, tag);
+                        HostServices.Current.Open(tag.HostName);
+                        tag.IsConnected = true;
+                    }
+                    this.hb(this, new EventArgs());
+                } catch (Exception exception) {
+                    MessageBox.Show(exception.InnerMessage(), "Connect to Service Bus", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            });
+        }
+
+        private void toolStripMenuItemDisconnectSubscriber_Click(object sender, EventArgs e) {
+            DisconnectSubscriber_Worker();
+        }
+
+        private void toolStripMenuItemReconnectSubscriber_Click(object sender, EventArgs e) {
+            ThreadPool.QueueUserWorkItem((state) => {
+                try {
+                    TreeNode node = null;
+                    this.InvokeEx(() => {
+                        node = treeViewServiceBus.SelectedNode;
+                    });
+                    var tag = node.Tag as ConsumerConfigData;
+                    using (new ProgressNode(this, node, 6, 3)) {
+                        HostServices.Current.Close(tag.HostName);
+                        FillConsumer(tag);
+                        HostServices.Current.Add(tag.HostName, tag);
+                        HostServices.Current.Open(tag.HostName);
+                        tag.IsConnected = true;
+                    }
+                    this.hb(this, new EventArgs());
+                } catch (Exception exception) {
+                    MessageBox.Show(exception.InnerMessage(), "Reconnect to Service Bus", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            });
+        }
+
+        private void toolStripMenuItemRemoveSubscriber_Click(object sender, EventArgs e) {
+            TreeNode node = treeViewServiceBus.SelectedNode;
+            if (node.Name.StartsWith("Subscriber/")) {
+                HostServices.Current.Close((node.Tag as ConsumerConfigData).HostName);
+                treeViewServiceBus.Nodes.Remove(node);
+                this.hb(this, new EventArgs());
+            }
+        }
+
+        private void toolStripMenuItemClearAllSubscriberMessages_Click(object sender, EventArgs e) {
+            if (MessageBox.Show("Are you sure to delete all messages", "Deleting all messages", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes) {
+                TreeNode node = treeViewServiceBus.SelectedNode;
+                if (node.Name.StartsWith("Subscriber/")) {
+                    node.Nodes.Clear();
+                    ShowPackage(null);
+                }
+            }
+        }
+
+        private void toolStripMenuItemClearAllSubscribers_Click(object sender, EventArgs e) {
+            if (MessageBox.Show("Are you sure to delete all messages", "Deleting all messages", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes) {
+                foreach (TreeNode n in SubscribersNode.Nodes) {
+                    n.Nodes.Clear();
+                }
+                ShowPackage(null);
+            }
+        }
+
+        private void toolStripMenuItemShowSubscription_Click(object sender, EventArgs e) {
+            ThreadPool.QueueUserWorkItem((state) => {
+                try {
+                    TreeNode node = null;
+                    int image = 0;
+                    this.InvokeEx(() => {
+                        node = treeViewServiceBus.SelectedNode;
+                        image = node.ImageIndex;
+                    });
+                    var config = node.Tag as ConsumerConfigData;
+                    using (new ProgressNode(this, node, 6, image)) {
+                        UpdateConfig(config.NamespaceAddress, Settings.ServiceBusNamespaces, config);
+                        ShowMessage(GetSubscription(config).Serialize<SubscriptionDescription>().ToString());
+                    }
+                } catch (Exception exception) {
+                    MessageBox.Show(exception.InnerMessage(), "Show Subscription", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            });
+        }
+
+        /// <summary>The message node's package as JSON, which Paste on a publisher or sender reads back.</summary>
+        private void toolStripMenuItemCopyMessage_Click(object sender, EventArgs e) {
+            TreeNode node = treeViewServiceBus.SelectedNode;
+            if (node.Tag != null)
+                Clipboard.SetText(Newtonsoft.Json.JsonConvert.SerializeObject(node.Tag, Newtonsoft.Json.Formatting.Indented));
+        }
+
+        private void toolStripMenuItemRemoveMessage_Click(object sender, EventArgs e) {
+            TreeNode node = treeViewServiceBus.SelectedNode;
+            if (node.Name == "Message") {
+                treeViewServiceBus.Nodes.Remove(node);
+                this.hb(this, new EventArgs());
             }
         }
 

@@ -16,8 +16,6 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Schema;
 
 // Data Contracts
-using WelvaLix.Common.ServiceBusTester;
-using WelvaLix.Tools.ServiceBusTester.LogFile;
 
 namespace WelvaLix.Tools.ServiceBusTester
 {

@@ -23,6 +23,9 @@ namespace WelvaLix.Tools.ServiceBusTester
         /// </summary>
         public event EventHandler NodeDirty;
 
+        /// <summary>Raises NodeDirty; a field, so that workers can hand it to BeginInvoke.</summary>
+        EventHandler hb;
+
         bool IsDirty;
 
         TreeNode ServiceBusNode;
@@ -145,6 +148,12 @@ namespace WelvaLix.Tools.ServiceBusTester
             // category nodes exist.
             ServiceBusNode.Nodes.Clear();
             propertyGridBMP.ToolbarVisible = false;
+
+            hb = (source, args) => NodeDirty(source, args);
+
+            // Received messages come in-process from HostServices; each window finds its own nodes.
+            HostServices.Current.MessageReceived += ReceiveMessage;
+            Disposed += (source, args) => HostServices.Current.MessageReceived -= ReceiveMessage;
 
             // Every change to the tree ends here. The title, the File menu state and IsDirty are
             // all kept in step from this one handler.

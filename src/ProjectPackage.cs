@@ -17,5 +17,8 @@ namespace WelvaLix.Tools.ServiceBusTester
 
         [DataMember]
         public List<ProviderConfigData> Providers { get; set; }
+
+        [DataMember]
+        public Dictionary<string, object> Properties { get; set; }
     }
 }

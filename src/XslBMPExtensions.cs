@@ -128,6 +128,9 @@ namespace WelvaLix.Tools.ServiceBusTester
 
         [System.Runtime.Serialization.DataMemberAttribute(Order = 8)]
         public string ContentType { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute(Order = 9)]
+        public string NodeType { get; set; }
     }
     [System.Runtime.Serialization.DataContractAttribute(Namespace = "urn:welvalix.sb/tester/2011/11")]
     public class ServiceHostActivatorStatus : ConsumerConfigData

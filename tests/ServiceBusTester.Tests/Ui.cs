@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.ServiceBus;
+using Microsoft.ServiceBus.Messaging;
+using WelvaLix.Tools.ServiceBusTester;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ServiceBusTester.Tests
+{
+    /// <summary>Drives the window as a user would: handlers by name, dialogs answered as they open.</summary>
+    static class Ui
+    {
+        public const string Secret = "c2FtcGxlbnMyMDExLXNlY3JldA==";
+
+        public static List<ServiceBusConnection> Seed(string secret = Secret)
+        {
+            return new List<ServiceBusConnection> {
+                new ServiceBusConnection { Namespace = "samplens2011", IssuerName = "owner", IssuerSecret = secret },
+                new ServiceBusConnection { Namespace = "testns2014", IssuerName = "owner", IssuerSecret = "dGVzdG5zMjAxNC1zZWNyZXQ=" } };
+        }
+
+        /// <summary>A shown window connected to the seed's namespaces, as after Connect.</summary>
+        public static Form1 Window(string secret = Secret)
+        {
+            var form = new Form1 { Tag = new Uri("http://localhost:10100/sb") };
+            form.Show();
+            Pump();
+            form.Get<ServiceBusTesterSettings>("Settings").ServiceBusNamespaces = Seed(secret);
+            form.Call("ShowNodes");
+            return form;
+        }
+
+        public static object Call(this object target, string method, params object[] args)
+        {
+            var info = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).First(m => m.Name == method);
+            if (args.Length == 0 && info.GetParameters().Length == 2) args = new object[] { target, EventArgs.Empty };
+            try { return info.Invoke(target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public static T Get<T>(this object target, string name)
+        {
+            var type = target.GetType();
+            var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null) return (T)field.GetValue(target);
+            return (T)type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        public static TreeNode Node(this Form1 form, string category)
+        {
+            return form.Get<TreeView>("treeViewServiceBus").Nodes[0].Nodes[category];
+        }
+
+        public static void Select(this Form1 form, TreeNode node)
+        {
+            form.Get<TreeView>("treeViewServiceBus").SelectedNode = node;
+        }
+
+        /// <summary>Pumps the window's messages until the condition holds.</summary>
+        public static void Pump(Func<bool> until = null, int seconds = 15)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+                if (until != null && until()) return;
+            } while (DateTime.Now < end);
+            if (until != null) throw new TimeoutException("The window did not get there in time.");
+        }
+
+        /// <summary>
+        /// Answers each dialog of type T (by name, so that MessageBox's own form is found too) with
+        /// the action, on the dialog's thread, once ready says it can be answered. Dispose stops it.
+        /// </summary>
+        public static IDisposable Answer(string typeName, Func<Form, bool> ready, Action<Form> answer)
+        {
+            var answered = new HashSet<Form>();
+            return new System.Threading.Timer(state =>
+            {
+                Form[] forms;
+                try { forms = Application.OpenForms.Cast<Form>().ToArray(); } catch (InvalidOperationException) { return; }
+                foreach (var dialog in forms.Where(f => f.GetType().Name == typeName && f.IsHandleCreated && !answered.Contains(f)))
+                {
+                    dialog.BeginInvoke((Action)(() =>
+                    {
+                        if (!answered.Contains(dialog) && ready(dialog)) { answered.Add(dialog); answer(dialog); }
+                    }));
+                }
+            }, null, 200, 200);
+        }
+
+        /// <summary>Answers message boxes with the result and keeps their texts.</summary>
+        public static IDisposable AnswerMessageBoxes(DialogResult result, List<string> texts)
+        {
+            return Answer("MessageBoxForm", f => true, f =>
+            {
+                lock (texts) texts.AddRange(f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => (string)x.GetValue(f)).Where(t => t != null));
+                f.DialogResult = result;
+            });
+        }
+
+        public static T Control<T>(this Form dialog, string name) where T : Control
+        {
+            return (T)dialog.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+        }
+
+        /// <summary>Sends a message to a topic or queue of samplens2011 as another program would.</summary>
+        public static void Send(string entity, bool topic, string body, Dictionary<string, object> properties, string label = null)
+        {
+            var factory = MessagingFactory.Create("sb://samplens2011.servicebus.localhost", TokenProvider.CreateSharedSecretTokenProvider("owner", Secret));
+            var message = new BrokeredMessage(body) { Label = label };
+            foreach (var p in properties) message.Properties.Add(p.Key, p.Value);
+            if (topic) factory.CreateTopicClient(entity).Send(message); else factory.CreateQueueClient(entity).Send(message);
+        }
+
+        /// <summary>The next message of a queue or subscription of samplens2011 with that label, or null.</summary>
+        public static BrokeredMessage Receive(string topic, string entity, string label)
+        {
+            var factory = MessagingFactory.Create("sb://samplens2011.servicebus.localhost", TokenProvider.CreateSharedSecretTokenProvider("owner", Secret));
+            for (int i = 0; i < 50; i++)
+            {
+                var message = topic == null ? factory.CreateQueueClient(entity).Receive(TimeSpan.FromMilliseconds(100)) : factory.CreateSubscriptionClient(topic, entity).Receive(TimeSpan.FromMilliseconds(100));
+                if (message != null && message.Label == label) return message;
+                Application.DoEvents();
+            }
+            return null;
+        }
+    }
+}
+namespace ServiceBusTester.Tests
+{
+    static class Program
+    {
+        /// <summary>Runs Program.Main on its own thread, as the start command does, until act returns.</summary>
+        public static void Run(Action<Form1> act)
+        {
+            var main = typeof(Form1).Assembly.GetType("WelvaLix.Tools.ServiceBusTester.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
+            var thread = new Thread(() => main.Invoke(null, null));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Form1 form = null;
+            Ui.Pump(() => (form = Application.OpenForms.OfType<Form1>().FirstOrDefault(f => f.Visible && f.IsHandleCreated && f.Tag is Uri)) != null, 30);
+            try
+            {
+                act(form);
+            }
+            finally
+            {
+                form.Invoke((Action)form.Close);
+                thread.Join(30000);
+            }
+        }
+    }
+}
