@@ -361,7 +361,7 @@ namespace WelvaLix.Tools.ServiceBusTester
             TreeNode node = treeViewServiceBus.SelectedNode;
             if (node != null && (node.Name.StartsWith("Publisher/") || node.Name.StartsWith("Sender/")))
             {
-                treeViewServiceBus.Nodes.Remove(node);
+                node.Remove();
                 this.hb(this, new EventArgs());
             }
         }

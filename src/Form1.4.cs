@@ -105,7 +105,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                             HostServices.Current.Close(tag.HostName);
                         }
                         this.InvokeEx(() => {
-                            treeViewServiceBus.Nodes.Remove(node);
+                            node.Remove();
                         });
                         this.hb(this, new EventArgs());
                     }
@@ -903,7 +903,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
             TreeNode node = treeViewServiceBus.SelectedNode;
             if (node.Name.StartsWith("Subscriber/")) {
                 HostServices.Current.Close((node.Tag as ConsumerConfigData).HostName);
-                treeViewServiceBus.Nodes.Remove(node);
+                node.Remove();
                 this.hb(this, new EventArgs());
             }
         }
@@ -957,7 +957,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
         private void toolStripMenuItemRemoveMessage_Click(object sender, EventArgs e) {
             TreeNode node = treeViewServiceBus.SelectedNode;
             if (node.Name == "Message") {
-                treeViewServiceBus.Nodes.Remove(node);
+                node.Remove();
                 this.hb(this, new EventArgs());
             }
         }

@@ -48,7 +48,7 @@ namespace ServiceBusTester.Tests
             using (var form = new Form1 { Tag = new Uri("http://localhost:10100/sb") })
             {
                 form.Show();
-                Ui.Pump();
+                Ui.Pump(() => form.IsHandleCreated);
                 form.Get<TreeView>("treeViewServiceBus").Nodes[0].Nodes.Clear();
                 using (Ui.Answer("NamespaceDialog", d => true, d =>
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -30,10 +31,67 @@ namespace ServiceBusTester.Tests
         {
             var form = new Form1 { Tag = new Uri("http://localhost:10100/sb") };
             form.Show();
-            Pump();
+            Pump(() => form.IsHandleCreated);
             form.Get<ServiceBusTesterSettings>("Settings").ServiceBusNamespaces = Seed(secret);
             form.Call("ShowNodes");
+            // The receivers of this window stop with it, so they take no message of a later test.
+            form.Disposed += (s, e) => { foreach (var host in hosts.ToList()) HostServices.Current.Close(host); };
+            HostServices.Current.MessageReceived += (host, body, bmp) => { lock (hosts) hosts.Add(host); };
             return form;
+        }
+
+        static readonly HashSet<string> hosts = new HashSet<string>();
+
+        /// <summary>Adds a subscriber on worker/image12 or a receiver on search through the dialogs, and waits for it to connect.</summary>
+        public static TreeNode AddConsumer(this Form1 form, bool subscriber)
+        {
+            var category = form.Node(subscriber ? "Subscribers" : "Receivers");
+            form.Select(category);
+            if (subscriber)
+                using (Answer("SubscriberDialog", d => d.Control<Button>("buttonOK").Enabled && d.Control<ComboBox>("comboBoxSubscription").Text == "image12", d => d.Control<Button>("buttonOK").PerformClick()))
+                    form.Call("toolStripMenuItemAddSubscriber_Click");
+            else
+                using (Answer("QueueDialog", d => d.Control<Button>("buttonOK").Enabled && d.Control<ComboBox>("comboBoxQueue").Text == "search", d => d.Control<Button>("buttonOK").PerformClick()))
+                    form.Call("toolStripMenuItemAddReceiver_Click");
+            var node = category.LastNode;
+            var config = (ConsumerConfigData)node.Tag;
+            lock (hosts) hosts.Add(config.HostName);
+            Pump(() => config.IsConnected);
+            return node;
+        }
+
+        /// <summary>Adds a publisher on worker or a sender on search through the dialogs; it is selected.</summary>
+        public static TreeNode AddProvider(this Form1 form, bool publisher)
+        {
+            var category = form.Node(publisher ? "Publishers" : "Senders");
+            form.Select(category);
+            if (publisher)
+                using (Answer("SubscriberDialog", d => d.Control<Button>("buttonOK").Enabled && d.Control<ComboBox>("comboBoxTopic").Text == "worker", d => d.Control<Button>("buttonOK").PerformClick()))
+                    form.Call("toolStripMenuItemAddPublisher_Click");
+            else
+                using (Answer("QueueDialog", d => d.Control<Button>("buttonOK").Enabled && d.Control<ComboBox>("comboBoxQueue").Text == "search", d => d.Control<Button>("buttonOK").PerformClick()))
+                    form.Call("toolStripMenuItemAddSender_Click");
+            return category.LastNode;
+        }
+
+        /// <summary>Types into the message pane and sets a grid value, as a user edits them.</summary>
+        public static void Edit(this Form1 form, string body, string name, object value)
+        {
+            form.Get<RichTextBox>("richTextBoxMessage").Text = body;
+            var grid = form.Get<PropertyGridEx.PropertyGridEx>("propertyGridBMP");
+            var item = grid.Item.Cast<PropertyGridEx.CustomProperty>().First(p => p.Name == name);
+            TypeDescriptor.GetProperties(grid.SelectedObject)[name].SetValue(grid.SelectedObject, value);
+            form.Call("propertyGridBMP_PropertyValueChanged", grid, null);
+        }
+
+        /// <summary>The message node of a consumer whose label is the one given, once it has arrived.</summary>
+        public static TreeNode Arrived(TreeNode consumer, string label, int seconds = 15)
+        {
+            TreeNode found = null;
+            Func<bool> arrived = () => (found = consumer.Nodes.Cast<TreeNode>().FirstOrDefault(m => m.Tag != null && ((BrokeredMessageProperty2)((Dictionary<string, object>)m.Tag)["BMP"]).Label == label)) != null;
+            if (seconds > 3) Pump(arrived, seconds); else Pump(null, seconds);
+            arrived();
+            return found;
         }
 
         public static object Call(this object target, string method, params object[] args)
