@@ -9,7 +9,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
-using System.ServiceModel.Web;
 using System.Web;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -130,7 +129,7 @@ namespace WelvaLix.Tools.ServiceBusTester
 
         /// <summary>
         /// The REST answer for a group: one element per entity in tree order, with its address and
-        /// its message (providers) or its received messages (consumers).
+        /// its message (providers) or its received messages (consumers). Null for another name.
         /// </summary>
         public XElement GetEntities(string entities)
         {
@@ -147,8 +146,6 @@ namespace WelvaLix.Tools.ServiceBusTester
                         ? (object)TagHelper.CreateBrokerMessage(n.Tag)
                         : n.Nodes.Cast<TreeNode>().Where(m => m.Tag != null).Select(m => TagHelper.CreateBrokerMessage(m.Tag)).ToList())));
             });
-            if (answer == null)
-                throw new WebFaultException<string>(string.Format("Unknown entities '{0}': Receivers, Senders, Subscribers or Publishers", entities), System.Net.HttpStatusCode.NotFound);
             return answer;
         }
     }

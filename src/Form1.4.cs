@@ -878,25 +878,8 @@ namespace WelvaLix.Tools.ServiceBusTester {
         }
 
         private void toolStripMenuItemReconnectSubscriber_Click(object sender, EventArgs e) {
-            ThreadPool.QueueUserWorkItem((state) => {
-                try {
-                    TreeNode node = null;
-                    this.InvokeEx(() => {
-                        node = treeViewServiceBus.SelectedNode;
-                    });
-                    var tag = node.Tag as ConsumerConfigData;
-                    using (new ProgressNode(this, node, 6, 3)) {
-                        HostServices.Current.Close(tag.HostName);
-                        FillConsumer(tag);
-                        HostServices.Current.Add(tag.HostName, tag);
-                        HostServices.Current.Open(tag.HostName);
-                        tag.IsConnected = true;
-                    }
-                    this.hb(this, new EventArgs());
-                } catch (Exception exception) {
-                    MessageBox.Show(exception.InnerMessage(), "Reconnect to Service Bus", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
-            });
+            // Open closes the host's earlier receiver first, so connecting again recreates it.
+            toolStripMenuItemConnectSubscriber_Click(sender, e);
         }
 
         private void toolStripMenuItemRemoveSubscriber_Click(object sender, EventArgs e) {

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
@@ -43,9 +44,14 @@ namespace WelvaLix.Tools.ServiceBusTester
             Tester.ReceiveMessage(message.Headers.To.Segments.Last(), body, BrokeredMessageProperty2.From(bmp));
         }
 
+        /// <summary>Another name than the groups' is answered 404 with the names that exist.</summary>
         public XElement GetEntities(string entities)
         {
-            return Tester.GetEntities(entities);
+            var answer = Tester.GetEntities(entities);
+            if (answer != null)
+                return answer;
+            WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.NotFound;
+            return new XElement("Error", string.Format("Unknown entities '{0}': Receivers, Senders, Subscribers or Publishers", entities));
         }
     }
 }

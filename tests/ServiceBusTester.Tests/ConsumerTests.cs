@@ -8,7 +8,7 @@ using Xunit;
 namespace ServiceBusTester.Tests
 {
     /// <summary>Subscribers and receivers: add, receive, disconnect, reconnect, remove, clear, show subscription.</summary>
-    public class ConsumerTests
+    public class ConsumerTests : WindowTests
     {
         [Fact]
         public void AddSubscriber_ReceivesWhatItsRuleAccepts_WithTheBrokersProperties()

@@ -11,7 +11,7 @@ using Xunit;
 namespace ServiceBusTester.Tests
 {
     /// <summary>Publishers and senders: add, edit, parameters, fire, update, remove, clear, message file and clipboard.</summary>
-    public class ProviderTests
+    public class ProviderTests : WindowTests
     {
         static Dictionary<string, object> Package(TreeNode node)
         {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ServiceBusTester.Tests
 {
-    public class StartTests
+    public class StartTests : WindowTests
     {
         [Fact]
         public void Start_OpensTheRestEndpointOnTheNextFreePort_AndTitlesTheWindow()
@@ -28,7 +28,7 @@ namespace ServiceBusTester.Tests
                 int port = Enumerable.Range(10100, 10).First(p => !taken.Contains(p));
                 Program.Run(form =>
                 {
-                    Assert.Equal(string.Format("[{0}] Service Bus Tester", port), (string)form.Invoke((Func<string>)(() => form.Text)));
+                    Assert.Equal(string.Format("[{0}] Service Bus Tester", port), Program.OnWindow(form, () => form.Text));
                     using (var client = new WebClient())
                     {
                         var error = Assert.Throws<WebException>(() => client.DownloadString(string.Format("http://localhost:{0}/sb/Nothing", port)));

@@ -14,6 +14,28 @@ using Xunit;
 
 namespace ServiceBusTester.Tests
 {
+    /// <summary>
+    /// Each test class derives from this, so that a run keeps its user settings (namespaces, the
+    /// recent list) in a folder of its own and leaves the user's alone.
+    /// </summary>
+    public abstract class WindowTests : IDisposable
+    {
+        static WindowTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "servicebustester-tests-" + Guid.NewGuid().ToString("N")));
+        }
+
+        /// <summary>
+        /// The fonts of the closed windows are finalized now: at the end of the run libgdiplus is
+        /// shut down first, and finalizing them then aborts the test host (double free).
+        /// </summary>
+        public void Dispose()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+    }
+
     /// <summary>Drives the window as a user would: handlers by name, dialogs answered as they open.</summary>
     static class Ui
     {
@@ -140,11 +162,10 @@ namespace ServiceBusTester.Tests
         public static IDisposable Answer(string typeName, Func<Form, bool> ready, Action<Form> answer)
         {
             var answered = new HashSet<Form>();
-            return new System.Threading.Timer(state =>
+            Func<Form[]> open = () => { try { return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == typeName).ToArray(); } catch (InvalidOperationException) { return null; } };
+            var timer = new System.Threading.Timer(state =>
             {
-                Form[] forms;
-                try { forms = Application.OpenForms.Cast<Form>().ToArray(); } catch (InvalidOperationException) { return; }
-                foreach (var dialog in forms.Where(f => f.GetType().Name == typeName && f.IsHandleCreated && !answered.Contains(f)))
+                foreach (var dialog in (open() ?? new Form[0]).Where(f => f.IsHandleCreated && !answered.Contains(f)))
                 {
                     dialog.BeginInvoke((Action)(() =>
                     {
@@ -152,6 +173,20 @@ namespace ServiceBusTester.Tests
                     }));
                 }
             }, null, 200, 200);
+            return new Done(() =>
+            {
+                timer.Dispose();
+                // A dialog of a worker thread is left to close before the next step.
+                Pump(() => { var left = open(); return left != null && left.Length == 0; });
+                Pump(null, 1);
+            });
+        }
+
+        sealed class Done : IDisposable
+        {
+            readonly Action action;
+            public Done(Action action) { this.action = action; }
+            public void Dispose() { action(); }
         }
 
         /// <summary>Answers message boxes with the result and keeps their texts.</summary>
@@ -211,9 +246,26 @@ namespace ServiceBusTester.Tests
             }
             finally
             {
-                form.Invoke((Action)form.Close);
-                thread.Join(30000);
+                // An empty tree closes without asking for a project file.
+                OnWindow(form, () => { form.Get<TreeView>("treeViewServiceBus").Nodes[0].Nodes.Clear(); form.Close(); });
+                Ui.Pump(() => !thread.IsAlive, 30);
             }
+        }
+
+        /// <summary>
+        /// Runs the action on the program's own thread; this thread keeps pumping meanwhile, since
+        /// Mono's windows of both threads may wait on each other.
+        /// </summary>
+        public static T OnWindow<T>(Form1 form, Func<T> action)
+        {
+            var result = form.BeginInvoke(action);
+            Ui.Pump(() => result.IsCompleted, 30);
+            return (T)form.EndInvoke(result);
+        }
+
+        public static void OnWindow(Form1 form, Action action)
+        {
+            OnWindow<object>(form, () => { action(); return null; });
         }
     }
 }
