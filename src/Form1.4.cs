@@ -44,6 +44,11 @@ namespace WelvaLix.Tools.ServiceBusTester {
         }
 
         private void toolStripMenuItemConnectReceiver_Click(object sender, EventArgs e) {
+            ConnectConsumer_Worker(14);
+        }
+
+        /// <summary>Connects the selected receiver or subscriber; the caller picks the image it ends with.</summary>
+        private void ConnectConsumer_Worker(int imageIndex) {
             ThreadPool.QueueUserWorkItem((state) => {
                 try {
                     TreeNode node = null;
@@ -51,7 +56,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                         node = treeViewServiceBus.SelectedNode;
                     });
                     var tag = node.Tag as ConsumerConfigData;
-                    using (new ProgressNode(this, node, 6, 14)) {
+                    using (new ProgressNode(this, node, 6, imageIndex)) {
                         FillConsumer(tag);
                         // The host is registered under its HostName before it is opened.
                         HostServices.Current.Add(tag.HostName, tag);
@@ -853,24 +858,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
         }
 
         private void toolStripMenuItemConnectSubscriber_Click(object sender, EventArgs e) {
-            ThreadPool.QueueUserWorkItem((state) => {
-                try {
-                    TreeNode node = null;
-                    this.InvokeEx(() => {
-                        node = treeViewServiceBus.SelectedNode;
-                    });
-                    var tag = node.Tag as ConsumerConfigData;
-                    using (new ProgressNode(this, node, 6, 3)) {
-                        FillConsumer(tag);
-                        HostServices.Current.Add(tag.HostName, tag);
-                        HostServices.Current.Open(tag.HostName);
-                        tag.IsConnected = true;
-                    }
-                    this.hb(this, new EventArgs());
-                } catch (Exception exception) {
-                    MessageBox.Show(exception.InnerMessage(), "Connect to Service Bus", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
-            });
+            ConnectConsumer_Worker(3);
         }
 
         private void toolStripMenuItemDisconnectSubscriber_Click(object sender, EventArgs e) {
