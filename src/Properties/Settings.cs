@@ -20,5 +20,12 @@ namespace WelvaLix.Tools.ServiceBusTester.Properties
             get { return (StringCollection)this["MRU"]; }
             set { this["MRU"] = value; }
         }
+
+        /// <summary>Mono writes only settings assigned through a setter, and MRU is changed in place.</summary>
+        public override void Save()
+        {
+            this["MRU"] = MRU;
+            base.Save();
+        }
     }
 }

@@ -24,6 +24,16 @@ namespace ServiceBusTester.Tests
             }
         }
 
+        /// <summary>The recent list as the next start reads it: the saved settings, read afresh.</summary>
+        static StringCollection SavedMRU
+        {
+            get
+            {
+                var settings = Activator.CreateInstance(typeof(Form1).Assembly.GetType("WelvaLix.Tools.ServiceBusTester.Properties.Settings"));
+                return (StringCollection)settings.GetType().GetProperty("MRU").GetValue(settings);
+            }
+        }
+
         [Fact]
         public void SaveCloseAndOpen_RebuildTheTree_AndALoadedSubscriberConnects()
         {
@@ -78,9 +88,7 @@ namespace ServiceBusTester.Tests
                 string gone = Path.Combine(Path.GetTempPath(), "gone-" + Guid.NewGuid().ToString("N") + ".xml");
                 for (int i = 0; i < 9; i++)
                     form.Call("AddToMRU", gone + i);
-                Assert.Equal(8, MRU.Count);
-                Assert.Equal(gone + 8, MRU[0]);
-                Assert.DoesNotContain(gone + 0, MRU.Cast<string>());
+                Assert.Equal(Enumerable.Range(1, 8).Reverse().Select(i => gone + i), SavedMRU.Cast<string>());
 
                 var texts = new List<string>();
                 var recent = form.Get<ToolStripMenuItem>("recentFilesToolStripMenuItemFile");
