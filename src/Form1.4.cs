@@ -828,10 +828,9 @@ namespace WelvaLix.Tools.ServiceBusTester {
             }
         }
 
-        /// <summary>Adds and selects the node as OpenWorker makes it, so that Connect takes it.</summary>
+        /// <summary>Adds and selects the node as OpenWorker makes it, so that Connect takes it and fills it in.</summary>
         private bool AddConsumer(TreeNode categoryNode, ConsumerConfigData config) {
             try {
-                FillConsumer(config);
                 config.DisplayName = new Uri(config.SubscriptionAddress).LocalPath;
                 TreeNode node = new TreeNode(config.DisplayName) {
                     SelectedImageIndex = -1,

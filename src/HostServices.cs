@@ -40,7 +40,7 @@ namespace WelvaLix.Tools.ServiceBusTester
             string entity = config.TopicAddress.Replace(config.NamespaceAddress, "").Trim(new[] { '/' });
             MessageClientEntity client;
             Func<BrokeredMessage> receive;
-            if (config.Type == "Subscribers")
+            if (config.Type == NodeDefaults.Subscribers)
             {
                 var subscriptionClient = factory.CreateSubscriptionClient(entity, new Uri(config.SubscriptionAddress).Segments.Last());
                 receive = () => subscriptionClient.Receive(TimeSpan.FromSeconds(1));

@@ -77,8 +77,8 @@ namespace ServiceBusTester.Tests
                     form.Call("toolStripMenuItemAddReceiver_Click");
             var node = category.LastNode;
             var config = (ConsumerConfigData)node.Tag;
-            lock (hosts) hosts.Add(config.HostName);
             Pump(() => config.IsConnected);
+            lock (hosts) hosts.Add(config.HostName);
             return node;
         }
 
