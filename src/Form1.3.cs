@@ -142,7 +142,8 @@ namespace WelvaLix.Tools.ServiceBusTester
             if (nPos != -1)
             {
                 int nPos2 = strRTF.IndexOf('}', nPos);
-                strRTF = strRTF.Remove(nPos, nPos2 - nPos);
+                // The old table's closing brace goes too, since the new table brings its own.
+                strRTF = strRTF.Remove(nPos, nPos2 + 1 - nPos);
                 // Colour table entries: 1 is red (dark red when the table is newly inserted
                 // below), 2 is green, 3 is blue, and \cf0 returns to the default colour.
                 strRTF = strRTF.Insert(nPos, "colortbl ;\\red255\\green0\\blue0;\\red0\\green128\\blue0;\\red0\\green0\\blue255;}");

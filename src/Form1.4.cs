@@ -149,14 +149,15 @@ namespace WelvaLix.Tools.ServiceBusTester {
         private void toolStripMenuItemConnect_Click(object sender, EventArgs e) {
             // The form's Tag holds the tester's own base Uri, which is handed to the dialog as
             // text.
-            NamespaceDialog dialog = new NamespaceDialog(Settings.ServiceBusNamespaces, (this.Tag as Uri).ToString());
-            // The dialog may already be disposed after construction, and then nothing is shown.
-            if (!dialog.IsDisposed && dialog.ShowDialog() == DialogResult.OK) {
-                // The edited namespace list replaces the stored one before the tree is rebuilt
-                // from it.
-                Settings.ServiceBusNamespaces = dialog.ServiceBusNamespaces;
-                ShowNodes();
-                this.hb(this, new EventArgs());
+            using (NamespaceDialog dialog = new NamespaceDialog(Settings.ServiceBusNamespaces, (this.Tag as Uri).ToString())) {
+                // The dialog may already be disposed after construction, and then nothing is shown.
+                if (!dialog.IsDisposed && dialog.ShowDialog() == DialogResult.OK) {
+                    // The edited namespace list replaces the stored one before the tree is rebuilt
+                    // from it.
+                    Settings.ServiceBusNamespaces = dialog.ServiceBusNamespaces;
+                    ShowNodes();
+                    this.hb(this, new EventArgs());
+                }
             }
         }
 
@@ -251,19 +252,20 @@ namespace WelvaLix.Tools.ServiceBusTester {
                     // dialog opens. Its Properties dictionary is passed to the dialog, and on OK
                     // the package is shown again from the config.
                     dynamic bmp = config["BMP"] = CreateBrokeredMessageProperty(propertyGridBMP.Item);
-                    ParametersDialog dialog = new ParametersDialog(bmp.Properties as Dictionary<string, object>);
-                    if (dialog.ShowDialog() == DialogResult.OK) {
-                        ShowEditablePackage(config, false);
+                    using (ParametersDialog dialog = new ParametersDialog(bmp.Properties as Dictionary<string, object>)) {
+                        if (dialog.ShowDialog() == DialogResult.OK) {
+                            ShowEditablePackage(config, false);
+                        }
                     }
                 }
             }
         }
 
         private void saveToolStripMenuItemFile_Click(object sender, EventArgs e) {
-            // Only a Yes answer saves and clears the dirty state. No and Cancel leave both as they
-            // are.
-            if (MessageBox.Show("Would you like to save current project", "Save project", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes) {
-                this.SavePackage(this.CurrentProjectFilePath);
+            // Only a Yes answer whose save succeeds clears the dirty state. No, Cancel and a failed
+            // save leave it as it is.
+            if (MessageBox.Show("Would you like to save current project", "Save project", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes
+                && this.SavePackage(this.CurrentProjectFilePath)) {
                 this.hb(this, new EventArgs());
                 this.saveToolStripMenuItemFile.Enabled = false;
                 this.IsDirty = false;
@@ -278,10 +280,9 @@ namespace WelvaLix.Tools.ServiceBusTester {
                 FileName = this.CurrentProjectFilePath
             };
             // The new path goes into the recent list and becomes the current project only after a
-            // save to it.
+            // successful save to it.
             if (dialog.ShowDialog() == DialogResult.OK) {
-                if (string.IsNullOrEmpty(dialog.FileName) == false) {
-                    this.SavePackage(dialog.FileName);
+                if (string.IsNullOrEmpty(dialog.FileName) == false && this.SavePackage(dialog.FileName)) {
                     this.AddToMRU(dialog.FileName);
                     this.CurrentProjectFilePath = dialog.FileName;
                     this.hb(this, new EventArgs());
@@ -292,11 +293,11 @@ namespace WelvaLix.Tools.ServiceBusTester {
         }
 
         private void openToolStripMenuItemFile_Click(object sender, EventArgs e) {
-            // If anything is loaded, the user is offered a save and the entities are removed
-            // before a new project is picked.
-            if (IsTesterEmpty() == false) {
+            // If anything is loaded, the user is offered a save; the entities are removed only
+            // once a new project is picked, so cancelling the dialog keeps them.
+            bool loaded = IsTesterEmpty() == false;
+            if (loaded) {
                 this.saveToolStripMenuItemFile_Click(sender, e);
-                this.TesterWorker_RemoveAllEntities();
             }
             OpenFileDialog dialog = new OpenFileDialog() {
                 DefaultExt = "xml",
@@ -305,6 +306,8 @@ namespace WelvaLix.Tools.ServiceBusTester {
                 FileName = CurrentProjectFilePath
             };
             if (dialog.ShowDialog() == DialogResult.OK) {
+                if (loaded)
+                    this.TesterWorker_RemoveAllEntities();
                 this.OpenWorker(dialog.FileName);
             }
         }
@@ -371,7 +374,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                                     Tag = null,
                                     ToolTipText = null
                                 });
-                                SubscribersNode.Nodes.Add(subscriberNode);
+                                this.InvokeEx(() => SubscribersNode.Nodes.Add(subscriberNode));
                                 Thread.Sleep(500);
                             } else if (config.NodeType.EndsWith("Receiver")) {
                                 TreeNode receiverNode = new TreeNode(new Uri(config.SubscriptionAddress).LocalPath) {
@@ -388,7 +391,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                                     Tag = null,
                                     ToolTipText = null
                                 });
-                                ReceiversNode.Nodes.Add(receiverNode);
+                                this.InvokeEx(() => ReceiversNode.Nodes.Add(receiverNode));
                                 Thread.Sleep(500);
                             }
                         }
@@ -401,7 +404,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                                     Tag = config,
                                     ToolTipText = package.Properties["ServiceBus"] as string,
                                 };
-                                PublishersNode.Nodes.Add(publisherNode);
+                                this.InvokeEx(() => PublishersNode.Nodes.Add(publisherNode));
                                 Thread.Sleep(500);
                             } else if (config.NodeType.EndsWith("Sender")) {
                                 TreeNode senderNode = new TreeNode(config.DisplayName) {
@@ -411,7 +414,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                                     Tag = config,
                                     ToolTipText = package.Properties["ServiceBus"] as string,
                                 };
-                                SendersNode.Nodes.Add(senderNode);
+                                this.InvokeEx(() => SendersNode.Nodes.Add(senderNode));
                                 Thread.Sleep(500);
                             }
                         }
@@ -525,7 +528,8 @@ namespace WelvaLix.Tools.ServiceBusTester {
             });
         }
 
-        private void SavePackage(string resource) {
+        /// <summary>False when the project could not be written; the error has been shown.</summary>
+        private bool SavePackage(string resource) {
             try {
                 ProjectPackage package = new ProjectPackage() {
                     Consumers = new List<ConsumerConfigData>(),
@@ -589,8 +593,10 @@ namespace WelvaLix.Tools.ServiceBusTester {
 
                 XElement xml = package.Serialize<ProjectPackage>();
                 File.WriteAllText(resource, xml.ToString());
+                return true;
             } catch (Exception exception) {
                 MessageBox.Show(exception.InnerMessage(), "Save project - " + resource, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
         }
 
@@ -655,9 +661,9 @@ namespace WelvaLix.Tools.ServiceBusTester {
                 // its last value.
                 BrokeredMessageProperty2 tag = (node.Tag as Dictionary<string, object>).Values.LastOrDefault() as BrokeredMessageProperty2;
                 TreeNode selected = treeViewServiceBus.SelectedNode;
-                // The enqueue-time difference is only shown when another message node is selected.
-                // Otherwise the tooltip shows just the MessageId.
-                if (selected.Name == "Message" && node != selected) {
+                // The enqueue-time difference is only shown when another message node, not the
+                // empty one, is selected. Otherwise the tooltip shows just the MessageId.
+                if (selected != null && selected.Name == "Message" && selected.Tag != null && node != selected) {
                     BrokeredMessageProperty2 tagparent = (selected.Tag as Dictionary<string, object>).Values.LastOrDefault() as BrokeredMessageProperty2;
                     if (tag != null && tagparent != null) {
                         // The TimeSpan text looks like "00:00:01.2345678", and it is negative when

@@ -283,8 +283,8 @@ namespace WelvaLix.Tools.ServiceBusTester
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ServiceBusTesterAboutBox aboutBox = new ServiceBusTesterAboutBox();
-            aboutBox.ShowDialog();
+            using (ServiceBusTesterAboutBox aboutBox = new ServiceBusTesterAboutBox())
+                aboutBox.ShowDialog();
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace WelvaLix.Tools.ServiceBusTester
             // Text is treated as XSLT only if it is longer than 100 characters and
             // "<xsl:stylesheet " appears within the first 100 trimmed characters. Any other text
             // is returned unchanged.
-            if (xmltext.Length > 100 && xmltext.Trim().IndexOf("<xsl:stylesheet ", 0, 100) >= 0)
+            if (xmltext.Length > 100 && xmltext.Trim().IndexOf("<xsl:stylesheet ", 0, Math.Min(100, xmltext.Trim().Length)) >= 0)
             {
                 var xslt = new XslCompiledTransform();
                 var xsltArgs = new XsltArgumentList();
@@ -149,7 +149,7 @@ namespace WelvaLix.Tools.ServiceBusTester
                     {
                         xslt.Transform(xmlreader, xsltArgs, xmlwriter);
                         outStream.Position = 0;
-                        return Encoding.ASCII.GetString(outStream.ToArray());
+                        return Encoding.UTF8.GetString(outStream.ToArray());
                     }
                 }
             }

@@ -294,16 +294,24 @@ namespace WelvaLix.Tools.ServiceBusTester.Dialogs
                 // create client
                 var messagingFactory =
                     MessagingFactory.Create(serviceBusRoot, tokenProvider);
-                var subscriptionClient =
-                    messagingFactory.CreateSubscriptionClient(
-                        createdRentalSubscription.TopicPath,
-                        createdRentalSubscription.Name);
-                // remove default rule
-                subscriptionClient.RemoveRule("$Default");
-                // add original rules
-                foreach (var ruleDescription in subscription.RuleDescriptions)
+                try
                 {
-                    subscriptionClient.AddRule(ruleDescription);
+                    var subscriptionClient =
+                        messagingFactory.CreateSubscriptionClient(
+                            createdRentalSubscription.TopicPath,
+                            createdRentalSubscription.Name);
+                    // remove default rule
+                    subscriptionClient.RemoveRule("$Default");
+                    // add original rules
+                    foreach (var ruleDescription in subscription.RuleDescriptions)
+                    {
+                        subscriptionClient.AddRule(ruleDescription);
+                    }
+                }
+                finally
+                {
+                    // Closing the factory closes its client too, so no connection stays open per copy.
+                    messagingFactory.Close();
                 }
                 return createdRentalSubscription.Name;
             }
@@ -454,6 +462,8 @@ namespace WelvaLix.Tools.ServiceBusTester.Dialogs
                     this.buttonRefresh.Text = "Loading";
                     this.checkedListBoxSubscriptionOptions.Items.Clear();
                     this.dataGridViewRules.Rows.Clear();
+                    // A failed load then leaves no earlier subscription for a copy.
+                    this.comboBoxSubscription.Tag = null;
                 });
 
                 using (var progress = new ProgressButton(this, this.buttonRefresh, 1, 0))
@@ -472,7 +482,7 @@ namespace WelvaLix.Tools.ServiceBusTester.Dialogs
                         {
                             dataGridViewRules.Rows.Add(
                                 ruleDescription.Name,
-                                (ruleDescription.Filter as SqlFilter).SqlExpression,
+                                (ruleDescription.Filter is SqlFilter) ? (ruleDescription.Filter as SqlFilter).SqlExpression : string.Empty,
                                 (ruleDescription.Action is SqlRuleAction) ? (ruleDescription.Action as SqlRuleAction).SqlExpression : string.Empty);
                         }
                         // OK is enabled only when a subscription is selected.
@@ -506,7 +516,7 @@ namespace WelvaLix.Tools.ServiceBusTester.Dialogs
                 this.InvokeEx(() =>
                 {
                     selectedNamespace = this.comboBoxNamespace.Text;
-                    // Null when no subscription load has succeeded since the dialog opened.
+                    // Null unless the last subscription load succeeded.
                     subscription = this.comboBoxSubscription.Tag as Subscription;
                     idletime = this.textBoxRental.Text;
                     postName = this.textBoxName.Text;

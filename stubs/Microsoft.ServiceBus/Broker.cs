@@ -89,7 +89,7 @@ namespace Microsoft.ServiceBus.Messaging
             foreach (var subscription in subscriptions)
             {
                 RuleDescription rule;
-                lock (subscription.Rules) rule = subscription.Rules.FirstOrDefault(r => r.Filter.Match(message.Properties));
+                lock (subscription.Rules) rule = subscription.Rules.FirstOrDefault(r => r.Filter.Match(message));
                 if (rule == null) continue;
                 var copy = message.Clone();
                 if (rule.Action != null) rule.Action.Apply(copy.Properties);

@@ -124,6 +124,7 @@ namespace Microsoft.ServiceBus.Messaging
     public class MessagingFactory
     {
         NamespaceEntity ns;
+        readonly List<MessageClientEntity> clients = new List<MessageClientEntity>();
 
         public static MessagingFactory Create(string address, TokenProvider tokenProvider)
         {
@@ -133,19 +134,31 @@ namespace Microsoft.ServiceBus.Messaging
         public TopicClient CreateTopicClient(string path)
         {
             ns.Topic(path);
-            return new TopicClient { ns = ns, path = path };
+            return Made(new TopicClient { ns = ns, path = path });
         }
 
         public QueueClient CreateQueueClient(string path)
         {
             ns.Queue(path);
-            return new QueueClient { ns = ns, path = path };
+            return Made(new QueueClient { ns = ns, path = path });
         }
 
         public SubscriptionClient CreateSubscriptionClient(string topicPath, string name)
         {
             ns.Topic(topicPath).Subscription(name);
-            return new SubscriptionClient { ns = ns, topicPath = topicPath, name = name };
+            return Made(new SubscriptionClient { ns = ns, topicPath = topicPath, name = name });
+        }
+
+        /// <summary>Closes every client that this factory made.</summary>
+        public void Close()
+        {
+            lock (clients) clients.ForEach(client => client.Close());
+        }
+
+        T Made<T>(T client) where T : MessageClientEntity
+        {
+            lock (clients) clients.Add(client);
+            return client;
         }
     }
 

@@ -1,6 +1,7 @@
-// Stand-in for the broker's client library: rules, and the small SQL language of their filters and
-// actions (comparisons of a property with a string or number literal, AND, OR, parentheses, 1=1;
-// actions SET property = literal). An expression outside it fails when the rule is added.
+// Stand-in for the broker's client library: rules, correlation filters, and the small SQL language
+// of the other filters and actions (comparisons of a property with a string or number literal, AND,
+// OR, parentheses, 1=1; actions SET property = literal). An expression outside it fails when the
+// rule is added.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +13,7 @@ namespace Microsoft.ServiceBus.Messaging
     public abstract class Filter
     {
         internal abstract void Compile();
-        internal abstract bool Match(IDictionary<string, object> properties);
+        internal abstract bool Match(BrokeredMessage message);
     }
 
     public class SqlFilter : Filter
@@ -33,9 +34,29 @@ namespace Microsoft.ServiceBus.Messaging
             parser.End();
         }
 
-        internal override bool Match(IDictionary<string, object> properties)
+        internal override bool Match(BrokeredMessage message)
         {
-            return match(properties);
+            return match(message.Properties);
+        }
+    }
+
+    /// <summary>Takes the messages whose CorrelationId is the one given.</summary>
+    public class CorrelationFilter : Filter
+    {
+        public CorrelationFilter(string correlationId)
+        {
+            CorrelationId = correlationId;
+        }
+
+        public string CorrelationId { get; private set; }
+
+        internal override void Compile()
+        {
+        }
+
+        internal override bool Match(BrokeredMessage message)
+        {
+            return message.CorrelationId == CorrelationId;
         }
     }
 

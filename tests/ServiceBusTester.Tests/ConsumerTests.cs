@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.ServiceBus;
+using Microsoft.ServiceBus.Messaging;
 using WelvaLix.Tools.ServiceBusTester;
 using Xunit;
 
@@ -92,6 +94,7 @@ namespace ServiceBusTester.Tests
                 using (Ui.AnswerMessageBoxes(DialogResult.Yes, texts))
                     form.Call("toolStripMenuItemClearAllSubscriberMessages_Click");
                 Assert.Empty(node.Nodes);
+                Assert.DoesNotContain("image12", pane.Text);
 
                 Ui.Send("worker", true, "<Image />", new Dictionary<string, object> { { "Kind", "image" }, { "Size", 1 } }, label + "-2");
                 Ui.Arrived(node, label + "-2");
@@ -129,6 +132,34 @@ namespace ServiceBusTester.Tests
 
                 form.Call("toolStripMenuItemRemoveMessage_Click");
                 Assert.DoesNotContain(message, node.Nodes.Cast<TreeNode>());
+            }
+        }
+
+        [Fact]
+        public void AddSubscriber_ListsARuleWithACorrelationFilter()
+        {
+            string name = "correlated-" + Guid.NewGuid().ToString("N");
+            const string root = "sb://samplens2011.servicebus.localhost";
+            var credentials = TokenProvider.CreateSharedSecretTokenProvider("owner", Ui.Secret);
+            new NamespaceManager(root, credentials).CreateSubscription(new SubscriptionDescription("worker", name));
+            var client = MessagingFactory.Create(root, credentials).CreateSubscriptionClient("worker", name);
+            client.RemoveRule("$Default");
+            client.AddRule(new RuleDescription("byOrder", new CorrelationFilter("order-1")));
+            using (var form = Ui.Window())
+            {
+                form.Select(form.Node("Subscribers"));
+                var rules = new List<string>();
+                Func<Form, ComboBox> subscriptions = d => d.Control<ComboBox>("comboBoxSubscription");
+                Func<Form, bool> loaded = d => subscriptions(d).Tag is Subscription && ((Subscription)subscriptions(d).Tag).SubscriptionDescription.Name == name;
+                using (Ui.Answer("SubscriberDialog", d => d.Control<Button>("buttonOK").Enabled && subscriptions(d).Items.Contains(name), d => subscriptions(d).SelectedItem = name))
+                using (Ui.Answer("SubscriberDialog", d => d.Control<Button>("buttonOK").Enabled && loaded(d), d =>
+                {
+                    var row = d.Control<DataGridView>("dataGridViewRules").Rows[0];
+                    rules.Add(row.Cells[0].Value + "|" + row.Cells[1].Value);
+                    d.Control<Button>("buttonCancel").PerformClick();
+                }))
+                    form.Call("toolStripMenuItemAddSubscriber_Click");
+                Assert.Equal(new[] { "byOrder|" }, rules);
             }
         }
 

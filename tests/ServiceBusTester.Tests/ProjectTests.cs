@@ -49,15 +49,40 @@ namespace ServiceBusTester.Tests
                 form.AddProvider(publisher: false);
 
                 form.Call("SavePackage", file);
+                Func<int> count = () => new[] { "Receivers", "Senders", "Subscribers", "Publishers" }.Sum(c => form.Node(c).Nodes.Count);
+                // Open offers a save; No and then Cancel in the file dialog keep what is loaded.
                 var texts = new List<string>();
+                using (Ui.AnswerMessageBoxes(DialogResult.No, texts))
+                using (Ui.Answer("DialogForm", d => true, d => d.DialogResult = DialogResult.Cancel))
+                    form.Call("openToolStripMenuItemFile_Click");
+                Ui.Pump(null, 2);
+                Assert.Equal(4, count());
+
                 using (Ui.AnswerMessageBoxes(DialogResult.Yes, texts))
                     form.Call("closeToolStripMenuItemFile_Click");
-                Func<int> count = () => new[] { "Receivers", "Senders", "Subscribers", "Publishers" }.Sum(c => form.Node(c).Nodes.Count);
                 Ui.Pump(() => count() == 0);
 
-                form.Call("OpenWorker", file);
-                Ui.Pump(() => count() == 4 && form.Get<ToolStripMenuItem>("fileToolStripMenuItem").Enabled, 30);
+                // Mono checks cross-thread calls only when asked to; the loaded nodes join the tree on its thread.
+                var errors = new List<string>();
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    using (Ui.AnswerMessageBoxes(DialogResult.OK, errors))
+                    {
+                        form.Call("OpenWorker", file);
+                        Ui.Pump(() => (count() == 4 && form.Get<ToolStripMenuItem>("fileToolStripMenuItem").Enabled) || errors.Count > 0, 30);
+                    }
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
+                Assert.Empty(errors);
                 var subscriber = form.Node("Subscribers").Nodes[0];
+                // Hovering the empty "Message" child of a loaded subscriber is no error.
+                subscriber.Expand();
+                var empty = subscriber.Nodes[0].Bounds;
+                form.Call("treeViewServiceBus_MouseMove", form.Get<TreeView>("treeViewServiceBus"), new MouseEventArgs(MouseButtons.None, 0, empty.X + 2, empty.Y + 2, 0));
                 Assert.Equal("/worker/Subscriptions/image12", subscriber.Text);
                 Assert.Equal("servicebus.windows.net", subscriber.ToolTipText);
                 Assert.Equal("/search", form.Node("Receivers").Nodes[0].Text);

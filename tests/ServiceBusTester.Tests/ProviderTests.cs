@@ -86,7 +86,7 @@ namespace ServiceBusTester.Tests
   <xsl:variable name=""meta""><meta><application><Stage>transformed</Stage></application><sys><Label>LABEL</Label></sys></meta></xsl:variable>
   <xsl:template match=""/"">
     <xsl:value-of select=""sb:Set(msxsl:node-set($meta)/meta)"" />
-    <Result><xsl:value-of select=""sb:ThisEndpoint()"" /></Result>
+    <Result>Zoë <xsl:value-of select=""sb:ThisEndpoint()"" /></Result>
   </xsl:template>
 </xsl:stylesheet>";
             using (var form = Ui.Window())
@@ -98,7 +98,7 @@ namespace ServiceBusTester.Tests
 
                 var message = Ui.Receive(null, "search", label);
                 Assert.NotNull(message);
-                Assert.Contains("<Result>" + ((ProviderConfigData)node.Tag).EntityAddress + "</Result>", message.GetBody<string>());
+                Assert.Contains("<Result>Zoë " + ((ProviderConfigData)node.Tag).EntityAddress + "</Result>", message.GetBody<string>());
                 Assert.Equal("transformed", message.Properties["Stage"]);
                 Assert.Equal("replaced by the stylesheet", ((BrokeredMessageProperty)Package(node)["BMP"]).Label);
             }
