@@ -194,9 +194,9 @@ namespace WelvaLix.Tools.ServiceBusTester {
             TreeNode node = treeViewServiceBus.SelectedNode;
             if (node != null) {
                 buttonParameters.Visible = node.Name.StartsWith("Publisher/") || node.Name.StartsWith("Sender/");
-                if (node.Name == "ServiceBus") {
+                if (node.Name == NodeDefaults.ServiceBus) {
                     ShowPackage(null);
-                } else if (node.Name == "Subscribers" || node.Name == "Receivers") {
+                } else if (node.Name == NodeDefaults.Subscribers || node.Name == NodeDefaults.Receivers) {
                     ShowPackage(null);
                 } else if (node.Name.StartsWith("Subscriber/") || node.Name.StartsWith("Receiver/")) {
                     // A subscriber or receiver shows the message held by its last child node, or
@@ -539,7 +539,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
 
                 // The first root node holds the group nodes, which are matched by their Text.
                 foreach (TreeNode subNode in treeViewServiceBus.Nodes[0].Nodes) {
-                    if (subNode.Text == "Receivers") {
+                    if (subNode.Text == NodeDefaults.Receivers) {
                         foreach (TreeNode node in subNode.Nodes) {
                             // Fields set at runtime are nulled so the file holds no issuer name or
                             // secret, id or host binding. They are filled in again on connect.
@@ -555,7 +555,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                             package.Consumers.Add(consumer);
                         }
                     }
-                    if (subNode.Text == "Subscribers") {
+                    if (subNode.Text == NodeDefaults.Subscribers) {
                         foreach (TreeNode node in subNode.Nodes) {
                             var consumer = (node.Tag as ConsumerConfigData).Copy();
                             consumer.DisplayName = node.Text;
@@ -567,7 +567,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                             package.Consumers.Add(consumer);
                         }
                     }
-                    if (subNode.Text == "Publishers") {
+                    if (subNode.Text == NodeDefaults.Publishers) {
                         foreach (TreeNode node in subNode.Nodes) {
                             // For providers, only the id and credentials are blanked. The other
                             // fields are saved as they stand.
@@ -579,7 +579,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                             package.Providers.Add(provider);
                         }
                     }
-                    if (subNode.Text == "Senders") {
+                    if (subNode.Text == NodeDefaults.Senders) {
                         foreach (TreeNode node in subNode.Nodes) {
                             var provider = (node.Tag as ProviderConfigData).Copy();
                             provider.DisplayName = node.Text;

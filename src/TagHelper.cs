@@ -94,11 +94,11 @@ namespace WelvaLix.Tools.ServiceBusTester
                 {
                     var entity = tag as ConsumerConfigData;
                     // A Type other than "Subscribers" or "Receivers" leaves the attribute null.
-                    if (entity.Type == "Subscribers")
+                    if (entity.Type == NodeDefaults.Subscribers)
                     {
                         attr = new XAttribute("address", entity.SubscriptionAddress.Split(new char[] { '?' }, 2).FirstOrDefault());
                     }
-                    else if (entity.Type == "Receivers")
+                    else if (entity.Type == NodeDefaults.Receivers)
                     {
                         attr = new XAttribute("address", entity.TopicAddress.Split(new char[] { '?' }, 2).FirstOrDefault());
                     }
