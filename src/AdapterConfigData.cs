@@ -146,7 +146,7 @@ namespace WelvaLix.Tools.ServiceBusTester
         {
             // DeliveryCount, EnqueuedTimeUtc, ExpiresAtUtc and SequenceNumber are not copied to
             // the new object.
-            BrokeredMessageProperty _BMP = new BrokeredMessageProperty()
+            BrokeredMessageProperty bmp = new BrokeredMessageProperty()
             {
                 ContentType = this.ContentType,
                 Label = this.Label,
@@ -163,13 +163,13 @@ namespace WelvaLix.Tools.ServiceBusTester
             // are.
             if ((null != this.Properties) && this.Properties.Count > 0)
             {
-                foreach (var i in this.Properties)
+                foreach (var property in this.Properties)
                 {
-                    _BMP.Properties.Add(i.Key, i.Value);
+                    bmp.Properties.Add(property.Key, property.Value);
                 }
             }
 
-            return _BMP;
+            return bmp;
         }
     }
 }

@@ -11,8 +11,7 @@ namespace WelvaLix.Tools.ServiceBusTester
 
             // The editor shows local time; the result is converted back so the stored value stays
             // UTC.
-            object _localTimeValue = base.EditValue(context, provider, ((DateTime)value).ToLocalTime());
-            return ((DateTime)_localTimeValue).ToUniversalTime();
+            return ((DateTime)base.EditValue(context, provider, ((DateTime)value).ToLocalTime())).ToUniversalTime();
         }
     }
 }

@@ -337,13 +337,11 @@ namespace WelvaLix.Tools.ServiceBusTester {
                         this.InvokeEx(() => ReceiversNode.Nodes.Clear());
 
                         foreach (TreeNode subNode in PublishersNode.Nodes) {
-                            ProviderConfigData config = subNode.Tag as ProviderConfigData;
                             Thread.Sleep(500);
                         }
                         this.InvokeEx(() => PublishersNode.Nodes.Clear());
 
                         foreach (TreeNode subNode in SendersNode.Nodes) {
-                            ProviderConfigData config = subNode.Tag as ProviderConfigData;
                             Thread.Sleep(500);
                         }
                         this.InvokeEx(() => SendersNode.Nodes.Clear());

@@ -157,7 +157,7 @@ namespace WelvaLix.Tools.ServiceBusTester
 
             // Every change to the tree ends here. The title, the File menu state and IsDirty are
             // all kept in step from this one handler.
-            NodeDirty += (source, ars) =>
+            NodeDirty += (source, args) =>
             {
 
                 // The body touches form controls, so it runs through InvokeEx rather than directly

@@ -25,7 +25,6 @@ namespace WelvaLix.Tools.ServiceBusTester
             // ProviderConfigData is unwrapped to its Tag, so callers can pass the config or the
             // tag itself.
             if (tag is ProviderConfigData) tag = (tag as ProviderConfigData).Tag;
-            if (tag is Dictionary<string, object>) tag = tag as Dictionary<string, object>;
             if (tag != null && tag is Dictionary<string, object>)
             {
                 // The dictionary must hold both "BMP" and "Message" keys, because the indexer

@@ -35,64 +35,57 @@ namespace WelvaLix.Tools.ServiceBusTester
             {
                 // The metadata is expected to hold "application" and "sys" children; a missing one
                 // gives a null element, and reading its Elements() then throws.
-                XElement _metadataElem = XElement.Load(metadata.ReadSubtree());
+                XElement metadataElement = XElement.Load(metadata.ReadSubtree());
 
-                XElement _X;
                 //Application
                 if (null == BMP)
                 {
                     if (null != UserProperties)
                     {
-                        foreach (var e in _metadataElem.Element("application").Elements())
+                        foreach (var element in metadataElement.Element("application").Elements())
                         {
-                            _X = e;
-                            string _name = _X.Name.ToString();
+                            string name = element.Name.ToString();
                             // Application values are upserted, so a repeated element name keeps
                             // the last value.
-                            if (UserProperties.ContainsKey(_name))
-                                UserProperties[_name] = _X.Value;
+                            if (UserProperties.ContainsKey(name))
+                                UserProperties[name] = element.Value;
                             else
-                                UserProperties.Add(_name, _X.Value);
+                                UserProperties.Add(name, element.Value);
                         }
                     }
 
                     if (null != SysProperties)
                     {
-                        foreach (var e in _metadataElem.Element("sys").Elements())
+                        foreach (var element in metadataElement.Element("sys").Elements())
                         {
-                            _X = e;
-                            string _name = _X.Name.ToString();
+                            string name = element.Name.ToString();
                             // Sys values only overwrite keys already present, so the dictionary
                             // must be seeded with the names it accepts; other names are ignored.
-                            if (SysProperties.ContainsKey(_name))
-                                SysProperties[_name] = _X.Value;
+                            if (SysProperties.ContainsKey(name))
+                                SysProperties[name] = element.Value;
                         }
                     }
                 }
                 else
                 {
-                    foreach (var e in _metadataElem.Element("application").Elements())
+                    foreach (var element in metadataElement.Element("application").Elements())
                     {
-                        _X = e;
-                        string _name = _X.Name.ToString();
-                        if (BMP.Properties.ContainsKey(_name))
-                            BMP.Properties[_name] = _X.Value;
+                        string name = element.Name.ToString();
+                        if (BMP.Properties.ContainsKey(name))
+                            BMP.Properties[name] = element.Value;
                         else
-                            BMP.Properties.Add(_name, _X.Value);
+                            BMP.Properties.Add(name, element.Value);
                     }
 
-                    PropertyInfo _PI;
-                    XElement _SPI = _metadataElem.Element("sys");
-                    foreach (var e in _SPI.Elements())
+                    foreach (var element in metadataElement.Element("sys").Elements())
                     {
-                        _X = e;
-                        string _name = _X.Name.ToString();
+                        string name = element.Name.ToString();
                         // Sys element names are matched case-sensitively to public properties of
                         // the runtime type. Unmatched names are skipped. The value is a string, so
                         // only string-typed properties take it without SetValue throwing.
-                        _PI = BMP.GetType().GetProperty(_name);
-                        if (_PI != null)
-                            _PI.SetValue(BMP, _X.Value);
+                        PropertyInfo property = BMP.GetType().GetProperty(name);
+                        if (property != null)
+                            property.SetValue(BMP, element.Value);
                     }
 
                 }
