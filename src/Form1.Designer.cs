@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-// Included
 using Microsoft.ServiceBus;
 using Microsoft.ServiceBus.Messaging;
 using System.ServiceModel;
@@ -14,8 +13,6 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Schema;
-
-// Data Contracts
 
 namespace WelvaLix.Tools.ServiceBusTester
 {

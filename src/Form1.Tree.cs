@@ -474,7 +474,7 @@ namespace WelvaLix.Tools.ServiceBusTester {
                 config.IssuerSecret = "";
             } else {
                 var ns = new Uri(namespaceAddress).Host.Split(new[] { '.' })[0];
-                var connections = namespaces.Where(_ => _.Namespace == ns);
+                var connections = namespaces.Where(connection => connection.Namespace == ns);
                 if (connections == null || connections.Count() == 0)
                     throw new Exception(string.Format("Missing connection for namespace = {0}", ns));
                 config.IssuerName = connections.FirstOrDefault().IssuerName;

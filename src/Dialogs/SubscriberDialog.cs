@@ -187,8 +187,8 @@ namespace WelvaLix.Tools.ServiceBusTester.Dialogs
                 if (connection == null)
                     throw new Exception(string.Format("Please, make a connection to the '{0}' namespace", sbNamespace));
                 var tokenProvider = ServiceBusHelper.GetTokenProvider(connection.IssuerName, connection.IssuerSecret);
-                string ServiceBusRoot = string.Format("sb://{0}.{1}", sbNamespace, servicebus);
-                var namespaceManager = new NamespaceManager(ServiceBusRoot, tokenProvider);
+                string serviceBusRoot = string.Format("sb://{0}.{1}", sbNamespace, servicebus);
+                var namespaceManager = new NamespaceManager(serviceBusRoot, tokenProvider);
                 var topics = namespaceManager.GetTopics();
                 return topics.Select(t => t.Path).ToArray();
             }
@@ -210,8 +210,8 @@ namespace WelvaLix.Tools.ServiceBusTester.Dialogs
                 if (connection == null)
                     throw new Exception(string.Format("Please, make a connection to the '{0}' namespace", sbNamespace));
                 var tokenProvider = ServiceBusHelper.GetTokenProvider(connection.IssuerName, connection.IssuerSecret);
-                string ServiceBusRoot = string.Format("sb://{0}.{1}", sbNamespace, servicebus);
-                var namespaceManager = new NamespaceManager(ServiceBusRoot, tokenProvider);
+                string serviceBusRoot = string.Format("sb://{0}.{1}", sbNamespace, servicebus);
+                var namespaceManager = new NamespaceManager(serviceBusRoot, tokenProvider);
                 var subscriptions = namespaceManager.GetSubscriptions(topic);
                 return subscriptions.Select(s => s.Name).ToArray();
             }
@@ -237,8 +237,8 @@ namespace WelvaLix.Tools.ServiceBusTester.Dialogs
                 if (connection == null)
                     throw new Exception(string.Format("Please, make a connection to the '{0}' namespace", sbNamespace));
                 var tokenProvider = ServiceBusHelper.GetTokenProvider(connection.IssuerName, connection.IssuerSecret);
-                string ServiceBusRoot = string.Format("sb://{0}.{1}", sbNamespace, servicebus);
-                var namespaceManager = new NamespaceManager(ServiceBusRoot, tokenProvider);
+                string serviceBusRoot = string.Format("sb://{0}.{1}", sbNamespace, servicebus);
+                var namespaceManager = new NamespaceManager(serviceBusRoot, tokenProvider);
                 return new Subscription
                 {
                     SubscriptionDescription = namespaceManager.GetSubscription(topic, subscription),
