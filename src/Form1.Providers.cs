@@ -45,11 +45,11 @@ namespace WelvaLix.Tools.ServiceBusTester
                     // below then throws.
                     BrokeredMessageProperty BMP = package["BMP"] as BrokeredMessageProperty;
 
-                    foreach (var token in BMP.Properties)
+                    foreach (var property in BMP.Properties)
                     {
                         // Null values are replaced by a string, so the grid never holds null, and
                         // a round trip through CreateBrokeredMessageProperty never restores null.
-                        propertyGridBMP.Item.Add(new CustomProperty(token.Key, (token.Value != null) ? token.Value : "", false, "application", "Application specif property", true));
+                        propertyGridBMP.Item.Add(new CustomProperty(property.Key, (property.Value != null) ? property.Value : "", false, "application", "Application specif property", true));
                     }
 
                     propertyGridBMP.Item.Add(new CustomProperty("Label", (BMP.Label != null) ? BMP.Label : "", false, "sys", "The application specific label", true));
@@ -87,21 +87,21 @@ namespace WelvaLix.Tools.ServiceBusTester
         private BrokeredMessageProperty CreateBrokeredMessageProperty(CustomPropertyCollection collection)
         {
             var bmp = new BrokeredMessageProperty();
-            foreach (CustomProperty token in collection)
+            foreach (CustomProperty property in collection)
             {
                 // Entries with any category other than "sys" or "application" are dropped.
-                if (token.Category == "sys")
+                if (property.Category == "sys")
                 {
                     // Every "sys" entry name must be a public property of BrokeredMessageProperty,
                     // and its value must fit that property's type. An unknown name makes
                     // GetProperty return null and this line throws.
-                    bmp.GetType().GetProperty(token.Name).SetValue(bmp, token.Value, null);
+                    bmp.GetType().GetProperty(property.Name).SetValue(bmp, property.Value, null);
                 }
-                else if (token.Category == "application")
+                else if (property.Category == "application")
                 {
                     // Properties.Add throws on a duplicate key, so application names must be
                     // unique within the collection.
-                    bmp.Properties.Add(token.Name, token.Value);
+                    bmp.Properties.Add(property.Name, property.Value);
                 }
             }
 

@@ -662,11 +662,11 @@ namespace WelvaLix.Tools.ServiceBusTester {
                 // The enqueue-time difference is only shown when another message node, not the
                 // empty one, is selected. Otherwise the tooltip shows just the MessageId.
                 if (selected != null && selected.Name == "Message" && selected.Tag != null && node != selected) {
-                    BrokeredMessageProperty2 tagparent = (selected.Tag as Dictionary<string, object>).Values.LastOrDefault() as BrokeredMessageProperty2;
-                    if (tag != null && tagparent != null) {
+                    BrokeredMessageProperty2 selectedTag = (selected.Tag as Dictionary<string, object>).Values.LastOrDefault() as BrokeredMessageProperty2;
+                    if (tag != null && selectedTag != null) {
                         // The TimeSpan text looks like "00:00:01.2345678", and it is negative when
                         // the hovered message was enqueued before the selected one.
-                        string difference = (tag.EnqueuedTimeUtc - tagparent.EnqueuedTimeUtc).ToString();
+                        string difference = (tag.EnqueuedTimeUtc - selectedTag.EnqueuedTimeUtc).ToString();
                         // Cutting three characters past the last '.' keeps milliseconds. For
                         // example, "00:00:01.2345678" becomes "00:00:01.234".
                         node.ToolTipText = string.Format("[{0}] MessageId = {1}", difference.Remove(difference.LastIndexOf('.') + 4), tag.MessageId);
